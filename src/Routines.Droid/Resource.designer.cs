@@ -728,6 +728,60 @@ namespace Routines.Droid
 			{
 			}
 		}
+		
+		public partial class Id
+		{
+			
+			// aapt resource value: 0x7f090000
+			public const int button = 2131296256;
+			
+			// aapt resource value: 0x7f090001
+			public const int checkbox = 2131296257;
+			
+			static Id()
+			{
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id()
+			{
+			}
+		}
+		
+		public partial class Layout
+		{
+			
+			// aapt resource value: 0x7f0c0000
+			public const int activity_main = 2131492864;
+			
+			static Layout()
+			{
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout()
+			{
+			}
+		}
+		
+		public partial class String
+		{
+			
+			// aapt resource value: 0x7f0e0000
+			public const int uptuyw = 2131623936;
+			
+			// aapt resource value: 0x7f0e0001
+			public const int ztjync = 2131623937;
+			
+			static String()
+			{
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private String()
+			{
+			}
+		}
 	}
 }
 #pragma warning restore 1591
