@@ -14,11 +14,8 @@ namespace Android.Content
 
         public Intent(string action, Android.Net.Uri uri)
         {
-            Action = action;
             Data = uri;
         }
-
-        public string Action { get; }
 
         public Android.Net.Uri Data { get; }
     }
