@@ -29,7 +29,7 @@ namespace Android.App
 
         public Resources Resources { get; internal set; }
 
-        public PackageManager PackageManager => new PackageManager(Device, Path.Combine(Resources.Folder, "Properties", "AndroidManifest.xml"));
+        public PackageManager PackageManager { get; internal set; }
 
         protected internal virtual void OnCreate(Bundle savedInstanceState)
         {
@@ -83,6 +83,7 @@ namespace Android.App
             Activity activity = (Activity)Activator.CreateInstance(main);
             activity.Device = this;
             activity.Resources = new Resources(app);
+            activity.PackageManager = new PackageManager(this, Path.Combine(activity.Resources.Folder, "Properties", "AndroidManifest.xml"));
             activity.OnCreate(null);
             return activity;
         }

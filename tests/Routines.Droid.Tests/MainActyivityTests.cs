@@ -26,7 +26,7 @@ namespace Routines.Droid.Tests
         }
 
         // Checks the check box, taps the button and gives the link that was started.
-        static string CheckAndTap(Activity app, Device device)
+        string CheckAndTap(Activity app)
         {
             app.FindViewById<MaterialCheckBox>(Resource.Id.checkbox).Tap();
             Button(app).Tap();
@@ -59,7 +59,7 @@ namespace Routines.Droid.Tests
         {
             device.Install(store, "market://details");
             device.Install(portal, "dashboard://deeplinkactivitymain", "dashboard://login");
-            Assert.Equal("dashboard://deeplinkactivitymain", CheckAndTap(Launch(), device));
+            Assert.Equal("dashboard://deeplinkactivitymain", CheckAndTap(Launch()));
         }
 
         [Fact]
@@ -68,7 +68,7 @@ namespace Routines.Droid.Tests
             device.Install(store, "market://details");
             Activity app = Launch();
             Assert.Equal("Install the portal", Button(app).Text);
-            Assert.Equal(storePage, CheckAndTap(app, device));
+            Assert.Equal(storePage, CheckAndTap(app));
         }
 
         [Theory]
@@ -78,7 +78,7 @@ namespace Routines.Droid.Tests
         {
             device.Install(store, "market://details");
             device.Install(portal, portalLinks);
-            Assert.Equal(started, CheckAndTap(Launch(), device));
+            Assert.Equal(started, CheckAndTap(Launch()));
         }
 
         [Fact]
