@@ -81,6 +81,17 @@ namespace Routines.Droid.Tests
             Assert.Equal(started, CheckAndTap(Launch()));
         }
 
+        // With no store app, as on many emulators, the store page opens on the web instead of crashing the app.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void StorePageOpensOnTheWebWithoutStoreApp(bool portalInstalled)
+        {
+            device.Install("com.android.chrome", "https://play.google.com");
+            if (portalInstalled) device.Install(portal);
+            Assert.Equal("https://play.google.com/store/apps/details?id=com.example.portal", CheckAndTap(Launch()));
+        }
+
         [Fact]
         public void DisabledButtonTakesNoTap()
         {

@@ -54,7 +54,14 @@ namespace Routines.Droid
                             }
                             catch (ActivityNotFoundException)
                             {
-                                StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + packageName)));
+                                try
+                                {
+                                    StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + packageName)));
+                                }
+                                catch (ActivityNotFoundException)
+                                {
+                                    StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=" + packageName)));
+                                }
                             }
                         }
                     }
@@ -62,7 +69,14 @@ namespace Routines.Droid
             }
             else
             {
-                StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + packageName)));
+                try
+                {
+                    StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + packageName)));
+                }
+                catch (ActivityNotFoundException)
+                {
+                    StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=" + packageName)));
+                }
             }
         }
 
