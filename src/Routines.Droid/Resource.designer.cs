@@ -768,10 +768,10 @@ namespace Routines.Droid
 		{
 			
 			// aapt resource value: 0x7f0e0000
-			public const int uptuyw = 2131623936;
+			public const int install_portal = 2131623936;
 			
 			// aapt resource value: 0x7f0e0001
-			public const int ztjync = 2131623937;
+			public const int open_portal = 2131623937;
 			
 			static String()
 			{

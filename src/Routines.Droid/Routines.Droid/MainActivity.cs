@@ -26,8 +26,8 @@ namespace Routines.Droid
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.activity_main);
             btn = FindViewById<MaterialButton>(Resource.Id.button);
-            if (AppInstalled) btn.SetText(Resource.String.ztjync);
-            else btn.SetText(Resource.String.uptuyw);
+            if (AppInstalled) btn.SetText(Resource.String.open_portal);
+            else btn.SetText(Resource.String.install_portal);
             btn.Click += Btn_Click;
             FindViewById<MaterialCheckBox>(Resource.Id.checkbox).CheckedChange += Checkbox_CheckedChange;
         }
